@@ -24,7 +24,12 @@ namespace GameData
         Fragment,
         Compression,
         Slash,
-        Kick
+        Kick,
+        Ball,
+        Mega,
+        Melee,
+        Laser,
+        FriendlyBullet
     }
 
     public enum WeaponType

@@ -5,7 +5,6 @@ namespace XRoad
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
     using SkinnedModel;
-    using XRoad.Physics;
     using BoundingSphere = Microsoft.Xna.Framework.BoundingSphere;
 
     /// <summary>

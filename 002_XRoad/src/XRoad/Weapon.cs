@@ -58,7 +58,7 @@ namespace XRoad
                 ModelManager.ModelID ModelID;
                 switch(template.Visual)
                 {
-                    case WeaponVisual.RocketGun: ModelID = ModelManager.ModelID.RocketGun; break;
+                    case WeaponVisual.RocketLauncher: ModelID = ModelManager.ModelID.RocketGun; break;
                     default: ModelID = ModelManager.ModelID.BulletGun; break;
                 }
                 Weapon w = new Weapon(ModelID);

@@ -1,6 +1,0 @@
-using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Input;
-
-namespace XRoad
-{
-}

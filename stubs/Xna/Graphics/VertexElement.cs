@@ -1,0 +1,28 @@
+// Stand-in for XNA Framework 1.0: one element of a vertex declaration.
+namespace Microsoft.Xna.Framework.Graphics
+{
+    public struct VertexElement
+    {
+        public VertexElement(short stream, short offset, VertexElementFormat elementFormat, VertexElementMethod elementMethod, VertexElementUsage elementUsage, byte usageIndex)
+        {
+            Stream = stream;
+            Offset = offset;
+            VertexElementFormat = elementFormat;
+            VertexElementMethod = elementMethod;
+            VertexElementUsage = elementUsage;
+            UsageIndex = usageIndex;
+        }
+
+        public short Stream { get; }
+
+        public short Offset { get; }
+
+        public VertexElementFormat VertexElementFormat { get; }
+
+        public VertexElementMethod VertexElementMethod { get; }
+
+        public VertexElementUsage VertexElementUsage { get; }
+
+        public byte UsageIndex { get; }
+    }
+}

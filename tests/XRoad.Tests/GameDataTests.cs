@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using GameData;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Xunit;
+
+namespace XRoad.Tests
+{
+    public class GameDataTests
+    {
+        // A data-only content manager: no graphics service.
+        static ContentManager NewContent()
+        {
+            return new ContentManager(new GameServiceContainer());
+        }
+
+        [Fact]
+        public void ShippedBanksLoadThroughTheProjectReaders()
+        {
+            ContentManager content = NewContent();
+
+            var enemies = content.Load<EnemyBankContent>("Content/XML/enemybank").EnemyTemplates;
+            Assert.Equal(EnemyAI.Lieutenant, enemies["Lieutenant"].AI);
+            Assert.Equal(150f, enemies["Lieutenant"].Hitpoints);
+            Assert.Equal(10f, enemies["ShieldGrunt"].ShieldReactivationTime);
+            Assert.Equal(5f, enemies["RespawnGrunt"].RespawnDelay);
+
+            var weapons = content.Load<WeaponBankContent>("Content/XML/weaponbank").Weapons;
+            WeaponTemplate rocket = weapons["RocketLauncher"];
+            Assert.Equal(WeaponVisual.RocketLauncher, rocket.Visual);
+            Assert.Equal(ProjectileType.Rocket, rocket.Projectile);
+            Assert.Equal("RocketPair", rocket.Pattern);
+            Assert.Equal(5f, rocket.ReloadTime);
+
+            var patterns = content.Load<PatternBankContent>("Content/XML/patternbank").Patterns;
+            Pattern sweep = patterns["Sweep5"];
+            Assert.Equal(5, sweep.BulletPerWave);
+            Assert.Equal(60f, sweep.WaveApertureAngle);
+            Assert.Equal(4, sweep.WaveCount);
+            Assert.Equal(0.35f, sweep.SecondBetweenWave);
+            Assert.Equal(15f, sweep.RotationBetweenWave);
+
+            var phases = content.Load<GamePhaseContent>("Content/XML/gamephasebank").GamePhases;
+            EnemyInstance lieutenant = phases["Phase 4 - Lieutenant"].Enemies[0];
+            Assert.Equal(new Vector2(0, -6), lieutenant.Location);
+            Assert.Equal(new[] { "SweepLaser", "SweepLaser", "RocketLauncher", "RocketLauncher" }, lieutenant.Weaponry);
+            Assert.Equal(6f, phases["Phase 3 - Shield"].Enemies[2].RespawnDelay);
+
+            string[] order = content.Load<LevelBankContent>("Content/XML/levelbank").Levels["Level 1"].Phases;
+            Assert.Equal(new[] { "Phase 1 - Grunts", "Phase 2 - Rockets", "Phase 3 - Shield", "Phase 4 - Lieutenant" }, order);
+
+            // Every name the data refers to exists: otherwise a hostile or weapon would not spawn.
+            foreach (string name in order)
+            {
+                foreach (EnemyInstance instance in phases[name].Enemies)
+                {
+                    Assert.True(enemies.ContainsKey(instance.EnemyModel), instance.EnemyModel);
+                    foreach (string weapon in instance.Weaponry)
+                    {
+                        Assert.True(patterns.ContainsKey(weapons[weapon].Pattern), weapon);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void ContentReaderRulesTheReadersRestOn()
+        {
+            string folder = Path.Combine(AppContext.BaseDirectory, "GameDataTests");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "phases.xml"),
+                "<XnaContent><Asset Type=\"GameData.GamePhaseContent\"><GamePhases><Item><Key>P</Key><Value>" +
+                "<Name>P</Name><Enemies><Item><Location>1.5 -2</Location><EnemyModel>Grunt</EnemyModel>" +
+                "<Weaponry /><RespawnDelay>3</RespawnDelay></Item></Enemies></Value></Item></GamePhases></Asset></XnaContent>");
+            File.WriteAllText(Path.Combine(folder, "weapons.xml"),
+                "<XnaContent><Asset Type=\"GameData.WeaponBankContent\"><Weapons><Item><Key>W</Key><Value>" +
+                "<Name>W</Name><Visual>1</Visual><Projectile>10</Projectile><Pattern>F</Pattern><Hitpoints>1</Hitpoints>" +
+                "<DeflectionSpeedFactor>0.5</DeflectionSpeedFactor><ReloadTime>2</ReloadTime></Value></Item></Weapons></Asset></XnaContent>");
+            ContentManager content = NewContent();
+
+            // An empty list is an empty array, and the read goes on with the next element.
+            EnemyInstance unarmed = content.Load<GamePhaseContent>("GameDataTests/phases").GamePhases["P"].Enemies[0];
+            Assert.Empty(unarmed.Weaponry);
+            Assert.Equal(3f, unarmed.RespawnDelay);
+            Assert.Equal(new Vector2(1.5f, -2), unarmed.Location);
+
+            // Enums are integers: 10 is the last member appended after Kick.
+            WeaponTemplate weapon = content.Load<WeaponBankContent>("GameDataTests/weapons").Weapons["W"];
+            Assert.Equal(WeaponVisual.RocketLauncher, weapon.Visual);
+            Assert.Equal(ProjectileType.FriendlyBullet, weapon.Projectile);
+            Assert.Equal(2f, weapon.ReloadTime);
+
+            Assert.Throws<ContentLoadException>(() => content.Load<LevelBankContent>("Content/XML/nosuchbank"));
+        }
+    }
+}
