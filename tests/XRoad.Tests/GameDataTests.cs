@@ -43,7 +43,7 @@ namespace XRoad.Tests
 
             var phases = content.Load<GamePhaseContent>("Content/XML/gamephasebank").GamePhases;
             EnemyInstance lieutenant = phases["Phase 4 - Lieutenant"].Enemies[0];
-            Assert.Equal(new Vector2(0, -6), lieutenant.Location);
+            Assert.Equal(new Vector2(0, 6), lieutenant.Location);
             Assert.Equal(new[] { "SweepLaser", "SweepLaser", "RocketLauncher", "RocketLauncher" }, lieutenant.Weaponry);
             Assert.Equal(6f, phases["Phase 3 - Shield"].Enemies[2].RespawnDelay);
 

@@ -20,6 +20,11 @@ namespace Microsoft.Xna.Framework.Graphics
         readonly List<FrameString> frame = new List<FrameString>();
         List<string> lastPrinted = new List<string>();
 
+        /// <summary>
+        /// The lines of the last frame shown, printed or not (tests read the screen here).
+        /// </summary>
+        internal List<string> LastFrame = new List<string>();
+
         internal GraphicsDevice(int backBufferWidth, int backBufferHeight)
         {
             Viewport = new Viewport { Width = backBufferWidth, Height = backBufferHeight };
@@ -84,6 +89,7 @@ namespace Microsoft.Xna.Framework.Graphics
                     : s.Text + " [" + s.Color.R + "," + s.Color.G + "," + s.Color.B + "]")
                 .ToList();
             frame.Clear();
+            LastFrame = lines;
 
             if (PrintFrames && !lines.SequenceEqual(lastPrinted))
             {

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework.Input;
+using GameStateManagement;
+
+namespace XRoad.Tests
+{
+	/// <summary>
+	/// Starts XRoadGame as Program does, steps its frames (1/60 s each) and types keys on its pads
+	/// through the stand-in's keyboard feed (README's keys).
+	/// </summary>
+	sealed class GameDriver : IDisposable
+	{
+		public readonly XRoadGame Game = new XRoadGame();
+
+		public GameDriver()
+		{
+			Game.Tick();
+		}
+
+		public void Frames(int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				Game.Tick();
+			}
+		}
+
+		/// <summary>
+		/// Types each key, then lets the frames run (a lower-case key holds for 12 frames).
+		/// </summary>
+		public void Keys(string keys, int framesAfterEach = 20)
+		{
+			foreach (char c in keys)
+			{
+				KeyFeed.Push(c);
+				Frames(framesAfterEach);
+			}
+		}
+
+		public List<string> Screen
+		{
+			get { return XRoadGame.Device.LastFrame; }
+		}
+
+		public bool Shows(string text)
+		{
+			return Screen.Any(line => line.Contains(text));
+		}
+
+		public GameScreen Top
+		{
+			get { return XRoadGame.ScreenManager.GetScreens().Last(); }
+		}
+
+		/// <summary>
+		/// Team screen, then title screen, each passed with A, to the main menu.
+		/// </summary>
+		public void ToMainMenu()
+		{
+			Frames(60);
+			Keys("jj", 60);
+		}
+
+		/// <summary>
+		/// From the main menu: choose the entry at index, wait for the loading and the level.
+		/// </summary>
+		public void StartGame(int entry)
+		{
+			Keys(new string('s', entry));
+			Keys("j", 180);
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Linq;
+using Xunit;
+using GameStateManagement;
+
+namespace XRoad.Tests
+{
+	public class LevelTests
+	{
+		static Hostile[] Hostiles()
+		{
+			return Actor.AllActors.OfType<Hostile>().ToArray();
+		}
+
+		// Downs the active hostiles as a kill does and steps until the next phase or the end.
+		static void ClearPhase(GameDriver d)
+		{
+			string phase = Actor.Level.GetString();
+			foreach (Hostile h in Hostiles().Where(h => h.IsActive))
+			{
+				h.Die(false, Actor.MainChars[0]);
+			}
+			for (int i = 0; i < 600 && Actor.Level.GetString() == phase && Actor.Level.CanContinue(); i++)
+			{
+				d.Frames(1);
+			}
+		}
+
+		// The phase's popup is the only one on top; A passes it.
+		static void PassTutorial(GameDriver d, Type popup)
+		{
+			Assert.IsType(popup, d.Top);
+			Assert.Single(XRoadGame.ScreenManager.GetScreens(), s => s is XRoadBaseScreen);
+			d.Frames(60);
+			d.Keys("j", 30);
+			Assert.IsType<GameplayScreen>(d.Top);
+		}
+
+		static void AssertPhase(string name, int hostiles)
+		{
+			Assert.Equal(name, Actor.Level.GetString());
+			Hostile[] all = Hostiles();
+			Assert.Equal(hostiles, all.Length);
+			Assert.All(all, h => Assert.True(h.IsActive));
+		}
+
+		[Fact]
+		public void PhasesRunInOrderWithTheirPopupsThenCongratulate()
+		{
+			using (GameDriver d = new GameDriver())
+			{
+				d.ToMainMenu();
+				d.StartGame(0);
+				MainCharacter hero = Actor.MainChars[0];
+				AssertPhase("Phase 1 - Grunts", 2);
+				Hostile[] first = Hostiles();
+
+				ClearPhase(d);
+				PassTutorial(d, typeof(TutorialRocketScreen));
+				AssertPhase("Phase 2 - Rockets", 3);
+				Assert.Empty(Hostiles().Intersect(first));
+				Assert.Equal("Score: 000 000 000 000 000 400", XRoadGame.ScoreBoard.GetScoreString(0));
+
+				ClearPhase(d);
+				PassTutorial(d, typeof(TutorialShieldScreen));
+				AssertPhase("Phase 3 - Shield", 3);
+				Hostile[] third = Hostiles();
+
+				hero.Hitpoints = 1;
+				for (int i = 0; i < 400 && Actor.MainChars[0] != null; i++)
+				{
+					hero.TestDamages();
+					d.Frames(1);
+				}
+				d.Frames(130);
+				Assert.True(Actor.Level.CanContinue());
+				Assert.True(d.Shows("GAME OVER"), string.Join("\n", d.Screen));
+				d.Keys("j", 30);
+				Assert.Same(hero, Actor.MainChars[0]);
+				Assert.Equal(4, hero.Hitpoints);
+				Assert.Single(Actor.AllActors, a => a == hero);
+				AssertPhase("Phase 3 - Shield", 3);
+				Assert.Empty(Hostiles().Intersect(third));
+				Assert.IsType<GameplayScreen>(d.Top);
+
+				// Two of them respawn: they must neither hold the phase nor come back in the next.
+				ClearPhase(d);
+				PassTutorial(d, typeof(TutorialLieutenantScreen));
+				AssertPhase("Phase 4 - Lieutenant", 3);
+
+				ClearPhase(d);
+				d.Frames(30);
+				Assert.IsType<GameOverScreen>(d.Top);
+				Assert.False(Actor.Level.CanContinue());
+				Assert.True(d.Shows("CONGRATULATION"), string.Join("\n", d.Screen));
+			}
+		}
+	}
+}
