@@ -12,10 +12,20 @@ namespace XRoad.Tests
 	/// </summary>
 	sealed class GameDriver : IDisposable
 	{
-		public readonly XRoadGame Game = new XRoadGame();
+		public readonly XRoadGame Game;
 
+		/// <summary>
+		/// The program starts one game a run; each test starts its own, so what a game leaves in
+		/// statics goes first: the clocks (the first screens time from them), actors still queued,
+		/// and the models ModelManager loads once.
+		/// </summary>
 		public GameDriver()
 		{
+			Actor.RealTimeSeconds = Actor.TimeSeconds = 0;
+			Actor.ActorsToBeAdded.Clear();
+			((System.Collections.IDictionary)typeof(ModelManager).GetField("ModelDictionnary",
+				System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+			Game = new XRoadGame();
 			Game.Tick();
 		}
 

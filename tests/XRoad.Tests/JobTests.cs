@@ -11,13 +11,6 @@ namespace XRoad.Tests
 		const string Zero = "Score: 000 000 000 000 000 000";
 
 		// ModelManager loads once a process and screens take the last game's clock: start afresh.
-		public JobTests()
-		{
-			Actor.RealTimeSeconds = Actor.TimeSeconds = 0;
-			((System.Collections.IDictionary)typeof(ModelManager).GetField("ModelDictionnary",
-				BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		}
-
 		static void See(GameDriver d, string text)
 		{
 			Assert.Contains(text, string.Join("\n", d.Screen));
@@ -73,9 +66,9 @@ namespace XRoad.Tests
 				d.StartGame(0);
 				See(d, "Phase 1 - Grunts");
 				Assert.Equal("Phase 1 - Grunts", Actor.Level.GetString());
-				Assert.True(false, string.Join("; ", Actor.AllActors.Select(a => a.GetType().Name + a.Location + (a is Hostile hh ? hh.IsActive.ToString() : "")))); Hostile grunt = Active().Single(h => h.Location.X > 0);
-				Actor.MainChars[0].Location = grunt.Location + new Vector3(0, 0, 2);
-				d.Keys("s", 12);
+				Hostile grunt = Active()[0];
+				Actor.MainChars[0].Location = grunt.Location - new Vector3(0, 0, 2);
+				d.Keys("w", 12);
 				d.Keys("jjj");
 				Assert.False(grunt.IsActive);
 				See(d, "Combo x1");
@@ -121,7 +114,7 @@ namespace XRoad.Tests
 				d.Keys("A", 60);
 				Assert.Equal(at, hero.Location);
 				d.Keys("A");
-				d.Keys("j");
+				d.Keys("j", 40);
 				Assert.IsType<GameplayScreen>(d.Top);
 				d.Keys("a");
 				Assert.NotEqual(at, hero.Location);
@@ -149,15 +142,17 @@ namespace XRoad.Tests
 				foreach (char key in "jk")
 				{
 					hero.Hitpoints = 1;
-					for (int i = 0; i < 1200 && Actor.MainChars[0] != null; i++)
+					for (int i = 0; i < 300 && Actor.MainChars[0] != null; i++)
 					{
+						hero.TestDamages();
 						d.Frames(1);
 					}
 					Assert.Null(Actor.MainChars[0]);
-					d.Frames(30);
+					d.Frames(130);
 					See(d, "GAME OVER");
-					Assert.Equal(2, d.Screen.Count(l => l.StartsWith(Zero)));
-					d.Keys(key.ToString(), 130);
+					See(d, "Press { to continue");
+					Assert.Equal(2, d.Screen.Count(l => l == Zero));
+					d.Keys(key.ToString(), 60);
 					if (key == 'j')
 					{
 						Assert.IsType<GameplayScreen>(d.Top);
@@ -182,19 +177,23 @@ namespace XRoad.Tests
 				d.ToMainMenu();
 				d.StartGame(0);
 				MainCharacter hero = Actor.MainChars[0];
+				var popups = new System.Collections.Generic.HashSet<GameScreen>();
 				for (int i = 0; i < 40 && !(d.Top is GameOverScreen); i++)
 				{
+					if (d.Top is XRoadBaseScreen)
+					{
+						popups.Add(d.Top);
+						d.Keys("j", 70);
+						continue;
+					}
 					foreach (Hostile h in Active())
 					{
 						h.Die(false, hero);
 					}
 					d.Frames(70);
-					if (d.Top is XRoadBaseScreen)
-					{
-						d.Keys("j");
-					}
 				}
 				d.Frames(130);
+				Assert.Equal(3, popups.Count);
 				Assert.IsType<GameOverScreen>(d.Top);
 				See(d, "CONGRATULATION");
 				Assert.False(Actor.Level.CanContinue());

@@ -1,12 +1,14 @@
 using System;
 using System.Linq;
 using Xunit;
+using GameData;
 using GameStateManagement;
 
 namespace XRoad.Tests
 {
 	public class LevelTests
 	{
+		// ModelManager loads once a process and screens take the last game's clock: start afresh.
 		static Hostile[] Hostiles()
 		{
 			return Actor.AllActors.OfType<Hostile>().ToArray();
@@ -49,6 +51,10 @@ namespace XRoad.Tests
 		{
 			using (GameDriver d = new GameDriver())
 			{
+				// Bad data in the first phase: an unknown template gives no hostile and is skipped.
+				var phases = d.Game.ContentManager.Load<GamePhaseContent>("Content/XML/gamephasebank").GamePhases;
+				GamePhase p1 = phases["Phase 1 - Grunts"];
+				phases[p1.Name] = new GamePhase(p1.Name, p1.Enemies.Append(new EnemyInstance(p1.Enemies[0].Location, "NoSuchModel", false, new string[0], 0)).ToArray());
 				d.ToMainMenu();
 				d.StartGame(0);
 				MainCharacter hero = Actor.MainChars[0];

@@ -56,6 +56,11 @@ namespace Microsoft.Xna.Framework
             get { return new Vector3(0f, 0f, -1f); }
         }
 
+        public static Vector3 Backward
+        {
+            get { return new Vector3(0f, 0f, 1f); }
+        }
+
         public float Length()
         {
             return ToNumerics().Length();
