@@ -10,7 +10,6 @@ namespace XRoad.Tests
 {
 	public class AnimationPlayerTests
 	{
-		// ModelManager loads once a process and screens take the last game's clock: start afresh.
 		static void Step(AnimationPlayer player, int frames)
 		{
 			for (int i = 0; i < frames; i++)

@@ -82,6 +82,21 @@ namespace XRoad.Tests
 			Keys("j", 180);
 		}
 
+		/// <summary>
+		/// Stops every weapon of the phase and clears the shots in flight, so that a test's own
+		/// shots and hits are the only ones.
+		/// </summary>
+		public void Silence()
+		{
+			foreach (Weapon w in Actor.AllActors.OfType<Weapon>())
+			{
+				w.Stuck = true;
+				w.StopPattern();
+			}
+			BulletManager.Clear();
+			RocketManager.Clear();
+		}
+
 		public void Dispose()
 		{
 			Game.Dispose();

@@ -10,7 +10,6 @@ namespace XRoad.Tests
 	{
 		const string Zero = "Score: 000 000 000 000 000 000";
 
-		// ModelManager loads once a process and screens take the last game's clock: start afresh.
 		static void See(GameDriver d, string text)
 		{
 			Assert.Contains(text, string.Join("\n", d.Screen));

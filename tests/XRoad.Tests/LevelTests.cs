@@ -8,7 +8,6 @@ namespace XRoad.Tests
 {
 	public class LevelTests
 	{
-		// ModelManager loads once a process and screens take the last game's clock: start afresh.
 		static Hostile[] Hostiles()
 		{
 			return Actor.AllActors.OfType<Hostile>().ToArray();

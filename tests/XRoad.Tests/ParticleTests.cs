@@ -6,7 +6,6 @@ namespace XRoad.Tests
 {
 	public class ParticleTests
 	{
-		// ModelManager loads once a process and screens take the last game's clock: start afresh.
 		/// <summary>The ring drops particles past MaxParticles; real-time systems age with real time, the others with game time (SlowMode).</summary>
 		[Fact]
 		public void RingDropsPastMaxAndParticlesRetireOnTheirClock()

@@ -11,20 +11,13 @@ namespace XRoad.Tests
 {
 	public class RuleTests
 	{
-		// ModelManager loads once a process and screens take the last game's clock: start afresh.
 		// A running level whose weapons are silenced, past any start-up invulnerability.
 		static GameDriver Started()
 		{
 			GameDriver d = new GameDriver();
 			d.ToMainMenu();
 			d.StartGame(0);
-			foreach (Weapon w in Actor.AllActors.OfType<Weapon>())
-			{
-				w.Stuck = true;
-				w.StopPattern();
-			}
-			BulletManager.Clear();
-			RocketManager.Clear();
+			d.Silence();
 			d.Frames(200);
 			return d;
 		}

@@ -7,7 +7,6 @@ namespace XRoad.Tests
 {
 	public class ScreenTests
 	{
-		// ModelManager loads once a process and screens take the last game's clock: start afresh.
 		sealed class Cover : GameScreen
 		{
 			public override void Draw(GameTime gameTime) { }

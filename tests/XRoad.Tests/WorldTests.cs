@@ -9,19 +9,13 @@ namespace XRoad.Tests
 {
 	public class WorldTests
 	{
-		// ModelManager loads once a process and screens take the last game's clock: start afresh.
 		// A running first phase with its weapons silenced; its two grunts are returned.
 		static GameDriver Started(out Hostile a, out Hostile b)
 		{
 			GameDriver d = new GameDriver();
 			d.ToMainMenu();
 			d.StartGame(0);
-			foreach (Weapon w in Actor.AllActors.OfType<Weapon>())
-			{
-				w.Stuck = true;
-				w.StopPattern();
-			}
-			BulletManager.Clear();
+			d.Silence();
 			d.Frames(30);
 			Hostile[] phase = Actor.AllActors.OfType<Hostile>().ToArray();
 			a = phase[0];
