@@ -108,7 +108,7 @@ namespace XRoad.Tests
 		}
 
 		[Fact]
-		public void HurledCompressedHostileHitsAsMegaAndDiesAtOnce()
+		public void HeldBNextToACompressedHostileHurlsItAsMegaAtTheOneAhead()
 		{
 			Hostile a, b;
 			using (GameDriver d = Started(out a, out b))
@@ -120,8 +120,14 @@ namespace XRoad.Tests
 					a.Kick(hero);
 				}
 				Assert.Equal(16f, a.CompressionDamage);
-				a.Hurled(b, hero);
-				d.Frames(1);
+				// 1.5 from the compressed one, roughly facing the other: the hero turns to it and
+				// locks while B is held, and throws on release.
+				hero.Location = a.Location + new Vector3(1.5f, 0, 0);
+				Vector3 ahead = b.Location - hero.Location;
+				hero.Rotation = Matrix.CreateRotationY((float)Math.Atan2(ahead.X, ahead.Z) - 0.3f);
+				d.Keys("K", 150);
+				Assert.True(b.Locked);
+				d.Keys("K", 2);
 				Assert.False(a.Alive);
 				Until(d, () => b.LifePercentage < 1);
 				Assert.Equal(14f / 30, b.LifePercentage, 4);

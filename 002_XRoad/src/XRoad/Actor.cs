@@ -207,14 +207,16 @@ namespace XRoad
 
 		/// <summary>
 		/// World is built from this frame's scale, rotation and location before the subclass moves
-		/// the actor. The skeleton is posed in model space.
+		/// the actor. The skeleton is posed in model space. The heroes live in real time (they move
+		/// by RealdT, and a lock's LockStart must not last for the whole slow-down), the rest of the
+		/// world in game time.
 		/// </summary>
 		public virtual void Update()
 		{
 			World = ScaleMatrix * Rotation * Matrix.CreateTranslation(Location);
 			if (animationPlayer != null)
 			{
-				animationPlayer.Update(TimeSpan.FromSeconds(dT), Matrix.Identity);
+				animationPlayer.Update(TimeSpan.FromSeconds(this is MainCharacter ? RealdT : dT), Matrix.Identity);
 			}
 		}
 

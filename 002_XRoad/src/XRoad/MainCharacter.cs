@@ -967,7 +967,9 @@ namespace XRoad
                 rotateMatView.Translation = Vector3.Zero;
                 dir = Vector3.Transform(dir, rotateMatView);
                 dir.Y = 0;
-                dir.Normalize();
+                // An idle stick stays zero: normalized, it would be NaN and fail every test below.
+                if (ldir > 0f)
+                    dir.Normalize();
                 dir *= ldir;
                 Vector3 rotationDirection=new Vector3();
                 bool faceBack = isDashing;
