@@ -48,7 +48,7 @@ namespace XRoad
 
         /// <summary>
         /// Returns null when the name is not in the weapon bank or anything else throws, so callers
-        /// must check the result. Any visual other than RocketGun gets the bullet gun model.
+        /// must check the result. Any visual other than RocketLauncher gets the bullet gun model.
         /// </summary>
         public static Weapon Factory(string weaponName)
         {
