@@ -12,26 +12,16 @@ namespace Microsoft.Xna.Framework.Graphics
         public bool IsEnabled { get; set; }
     }
 
-    public class ClipPlaneCollection
+    public class ClipPlaneCollection : DeviceSlots<ClipPlane>
     {
-        readonly ClipPlane[] planes = new ClipPlane[6];
-
         internal ClipPlaneCollection()
+            : base(6, () => new ClipPlane())
         {
-            for (int i = 0; i < planes.Length; i++)
-            {
-                planes[i] = new ClipPlane();
-            }
-        }
-
-        public ClipPlane this[int index]
-        {
-            get { return planes[index]; }
         }
 
         public void DisableAll()
         {
-            foreach (ClipPlane plane in planes)
+            foreach (ClipPlane plane in slots)
             {
                 plane.IsEnabled = false;
             }

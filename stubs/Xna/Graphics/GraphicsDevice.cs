@@ -33,13 +33,13 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public RenderState RenderState { get; } = new RenderState();
 
-        public SamplerStateCollection SamplerStates { get; } = new SamplerStateCollection();
+        public DeviceSlots<SamplerState> SamplerStates { get; } = new DeviceSlots<SamplerState>(16, () => new SamplerState());
 
         public ClipPlaneCollection ClipPlanes { get; } = new ClipPlaneCollection();
 
         public TextureCollection Textures { get; } = new TextureCollection();
 
-        public VertexStreamCollection Vertices { get; } = new VertexStreamCollection();
+        public DeviceSlots<VertexStream> Vertices { get; } = new DeviceSlots<VertexStream>(16, () => new VertexStream());
 
         public IndexBuffer Indices { get; set; }
 

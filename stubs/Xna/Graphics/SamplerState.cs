@@ -11,22 +11,4 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public TextureAddressMode AddressV { get; set; }
     }
-
-    public class SamplerStateCollection
-    {
-        readonly SamplerState[] states = new SamplerState[16];
-
-        internal SamplerStateCollection()
-        {
-            for (int i = 0; i < states.Length; i++)
-            {
-                states[i] = new SamplerState();
-            }
-        }
-
-        public SamplerState this[int index]
-        {
-            get { return states[index]; }
-        }
-    }
 }

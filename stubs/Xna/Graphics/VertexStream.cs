@@ -11,22 +11,4 @@ namespace Microsoft.Xna.Framework.Graphics
         {
         }
     }
-
-    public class VertexStreamCollection
-    {
-        readonly VertexStream[] streams = new VertexStream[16];
-
-        internal VertexStreamCollection()
-        {
-            for (int i = 0; i < streams.Length; i++)
-            {
-                streams[i] = new VertexStream();
-            }
-        }
-
-        public VertexStream this[int index]
-        {
-            get { return streams[index]; }
-        }
-    }
 }
