@@ -14,7 +14,7 @@ namespace XRoad.Tests
 		{
 			for (int i = 0; i < frames; i++)
 			{
-				player.Update(TimeSpan.FromSeconds(1 / 60f), Matrix.Identity);
+				player.Update(TimeSpan.FromSeconds(1 / 60f));
 			}
 		}
 

@@ -60,7 +60,7 @@ namespace SkinnedModel
 
             skinningData.BindPose.CopyTo(loopTransforms, 0);
             skinningData.BindPose.CopyTo(boneTransforms, 0);
-            UpdateWorldTransforms(Matrix.Identity);
+            UpdateWorldTransforms();
         }
 
         /// <summary>
@@ -156,11 +156,10 @@ namespace SkinnedModel
         }
 
         /// <summary>
-        /// Advances the clips by elapsedTime, then poses the skeleton, rootTransform applied to the
-        /// root bones. A one-shot whose length has run out ends here, and the waiting one starts,
-        /// with the time left over.
+        /// Advances the clips by elapsedTime, then poses the skeleton in model space. A one-shot
+        /// whose length has run out ends here, and the waiting one starts, with the time left over.
         /// </summary>
-        public void Update(TimeSpan elapsedTime, Matrix rootTransform)
+        public void Update(TimeSpan elapsedTime)
         {
             loopTime += elapsedTime;
             if (loopClip.Duration > TimeSpan.Zero)
@@ -231,7 +230,7 @@ namespace SkinnedModel
                 }
             }
 
-            UpdateWorldTransforms(rootTransform);
+            UpdateWorldTransforms();
         }
 
         /// <summary>
@@ -272,18 +271,18 @@ namespace SkinnedModel
                 Matrix.CreateTranslation(Vector3.Lerp(fromTranslation, toTranslation, amount));
         }
 
-        void UpdateWorldTransforms(Matrix rootTransform)
+        void UpdateWorldTransforms()
         {
             for (int bone = 0; bone < boneTransforms.Length; bone++)
             {
                 int parent = skinningData.SkeletonHierarchy[bone];
-                worldTransforms[bone] = boneTransforms[bone] * (parent < 0 ? rootTransform : worldTransforms[parent]);
+                worldTransforms[bone] = parent < 0 ? boneTransforms[bone] : boneTransforms[bone] * worldTransforms[parent];
                 skinTransforms[bone] = skinningData.InverseBindPose[bone] * worldTransforms[bone];
             }
         }
 
         /// <summary>
-        /// Each bone's transform in the space rootTransform leads to.
+        /// Each bone's transform in model space (the actor's World places it).
         /// </summary>
         public Matrix[] GetWorldTransforms()
         {

@@ -216,7 +216,7 @@ namespace XRoad
 			World = ScaleMatrix * Rotation * Matrix.CreateTranslation(Location);
 			if (animationPlayer != null)
 			{
-				animationPlayer.Update(TimeSpan.FromSeconds(this is MainCharacter ? RealdT : dT), Matrix.Identity);
+				animationPlayer.Update(TimeSpan.FromSeconds(this is MainCharacter ? RealdT : dT));
 			}
 		}
 
