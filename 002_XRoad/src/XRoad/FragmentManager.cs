@@ -129,11 +129,7 @@ namespace XRoad
 			transforms = new Matrix[FragmentModel.Bones.Count];
 			FragmentModel.CopyAbsoluteBoneTransformsTo(transforms);
 			ModelRadius = FragmentModel.Meshes[0].BoundingSphere.Radius;
-
-			for (int i = 0; i < Items.Length; i++)
-			{
-				Items[i].Active = false;
-			}
+			Clear();
 		}
 
 		static Vector3 RandomVector()
@@ -208,6 +204,14 @@ namespace XRoad
 					// Out of the cloud and upward first, then the steering takes over.
 					Items[i].Velocity = (Items[i].Offset + Vector3.Up) * BallSpeed * 0.5f;
 				}
+			}
+		}
+
+		public static void Clear()
+		{
+			for (int i = 0; i < Items.Length; i++)
+			{
+				Items[i].Active = false;
 			}
 		}
 

@@ -92,6 +92,14 @@ namespace XRoad
                 return;
             }
 
+            NextPhase();
+        }
+
+        /// <summary>
+        /// The phase after the cleared one, or after the last the congratulations.
+        /// </summary>
+        void NextPhase()
+        {
             ++PhaseIndex;
             if (PhaseIndex < Phases.Length)
             {
@@ -178,7 +186,9 @@ namespace XRoad
         }
 
         /// <summary>
-        /// After a game over: the heroes come back and the current phase is played again.
+        /// After a game over: the heroes come back and the current phase is played again, or,
+        /// when they went down in the pause after a cleared phase, the game goes on from there.
+        /// None of the phase's pieces are left.
         /// </summary>
         public void Continue()
         {
@@ -187,6 +197,7 @@ namespace XRoad
             {
                 hostile.Destroy();
             }
+            FragmentManager.Clear();
 
             for (int i = 0; i < Heroes.Length; ++i)
             {
@@ -198,7 +209,14 @@ namespace XRoad
                 }
             }
 
-            StartPhase();
+            if (Cleared)
+            {
+                NextPhase();
+            }
+            else
+            {
+                StartPhase();
+            }
         }
 
         /// <summary>
