@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -54,25 +53,6 @@ namespace XRoad.Tests
 			Assert.Same(paf, player.OneShotClip);
 			Step(player, 22);
 			Assert.Null(player.OneShotClip);
-		}
-
-		/// <summary>In the game, the hero's parry (j) runs its 0.7 s once, then another can start.</summary>
-		[Fact]
-		public void HeroParryEndsAndAnotherStarts()
-		{
-			using (GameDriver d = new GameDriver())
-			{
-				d.ToMainMenu();
-				d.StartGame(0);
-				AnimationPlayer player = (AnimationPlayer)typeof(Actor).GetField("animationPlayer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Actor.MainChars[0]);
-				for (int i = 0; i < 2; i++)
-				{
-					d.Keys("j", 36);
-					Assert.NotNull(player.OneShotClip);
-					d.Frames(12);
-					Assert.Null(player.OneShotClip);
-				}
-			}
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using GameData;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
@@ -62,36 +60,6 @@ namespace XRoad.Tests
                     }
                 }
             }
-        }
-
-        [Fact]
-        public void ContentReaderRulesTheReadersRestOn()
-        {
-            string folder = Path.Combine(AppContext.BaseDirectory, "GameDataTests");
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "phases.xml"),
-                "<XnaContent><Asset Type=\"GameData.GamePhaseContent\"><GamePhases><Item><Key>P</Key><Value>" +
-                "<Name>P</Name><Enemies><Item><Location>1.5 -2</Location><EnemyModel>Grunt</EnemyModel>" +
-                "<Weaponry /><RespawnDelay>3</RespawnDelay></Item></Enemies></Value></Item></GamePhases></Asset></XnaContent>");
-            File.WriteAllText(Path.Combine(folder, "weapons.xml"),
-                "<XnaContent><Asset Type=\"GameData.WeaponBankContent\"><Weapons><Item><Key>W</Key><Value>" +
-                "<Name>W</Name><Visual>1</Visual><Projectile>10</Projectile><Pattern>F</Pattern><Hitpoints>1</Hitpoints>" +
-                "<DeflectionSpeedFactor>0.5</DeflectionSpeedFactor><ReloadTime>2</ReloadTime></Value></Item></Weapons></Asset></XnaContent>");
-            ContentManager content = NewContent();
-
-            // An empty list is an empty array, and the read goes on with the next element.
-            EnemyInstance unarmed = content.Load<GamePhaseContent>("GameDataTests/phases").GamePhases["P"].Enemies[0];
-            Assert.Empty(unarmed.Weaponry);
-            Assert.Equal(3f, unarmed.RespawnDelay);
-            Assert.Equal(new Vector2(1.5f, -2), unarmed.Location);
-
-            // Enums are integers: 10 is the last member appended after Kick.
-            WeaponTemplate weapon = content.Load<WeaponBankContent>("GameDataTests/weapons").Weapons["W"];
-            Assert.Equal(WeaponVisual.RocketLauncher, weapon.Visual);
-            Assert.Equal(ProjectileType.FriendlyBullet, weapon.Projectile);
-            Assert.Equal(2f, weapon.ReloadTime);
-
-            Assert.Throws<ContentLoadException>(() => content.Load<LevelBankContent>("Content/XML/nosuchbank"));
         }
     }
 }

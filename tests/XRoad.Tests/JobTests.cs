@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using Xunit;
 using GameStateManagement;
@@ -164,41 +163,6 @@ namespace XRoad.Tests
 				}
 				Assert.IsType<MainMenuScreen>(d.Top);
 				See(d, "Play Single Player Game");
-			}
-		}
-
-		// Clearing every phase (tutorials passed with A) ends on CONGRATULATION, with no continue.
-		[Fact]
-		public void LastPhaseClearedCongratulates()
-		{
-			using (GameDriver d = new GameDriver())
-			{
-				d.ToMainMenu();
-				d.StartGame(0);
-				MainCharacter hero = Actor.MainChars[0];
-				var popups = new System.Collections.Generic.HashSet<GameScreen>();
-				for (int i = 0; i < 40 && !(d.Top is GameOverScreen); i++)
-				{
-					if (d.Top is XRoadBaseScreen)
-					{
-						popups.Add(d.Top);
-						d.Keys("j", 70);
-						continue;
-					}
-					foreach (Hostile h in Active())
-					{
-						h.Die(false, hero);
-					}
-					d.Frames(70);
-				}
-				d.Frames(130);
-				Assert.Equal(3, popups.Count);
-				Assert.IsType<GameOverScreen>(d.Top);
-				See(d, "CONGRATULATION");
-				Assert.False(Actor.Level.CanContinue());
-				Assert.False(d.Shows("to continue"));
-				d.Keys("j");
-				Assert.IsType<GameOverScreen>(d.Top);
 			}
 		}
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 using GameData;
 using GameStateManagement;
@@ -37,6 +38,21 @@ namespace XRoad.Tests
 			Assert.IsType<GameplayScreen>(d.Top);
 		}
 
+		// The hero goes down; the game over comes at once and stops the world.
+		static void GameOver(GameDriver d)
+		{
+			MainCharacter hero = Actor.MainChars[0];
+			hero.Hitpoints = 1;
+			for (int i = 0; i < 400 && Actor.MainChars[0] != null; i++)
+			{
+				hero.TestDamages();
+				d.Frames(1);
+			}
+			d.Frames(130);
+			Assert.True(Actor.Level.CanContinue());
+			Assert.True(d.Shows("GAME OVER"), string.Join("\n", d.Screen));
+		}
+
 		static void AssertPhase(string name, int hostiles)
 		{
 			Assert.Equal(name, Actor.Level.GetString());
@@ -71,15 +87,7 @@ namespace XRoad.Tests
 				AssertPhase("Phase 3 - Shield", 3);
 				Hostile[] third = Hostiles();
 
-				hero.Hitpoints = 1;
-				for (int i = 0; i < 400 && Actor.MainChars[0] != null; i++)
-				{
-					hero.TestDamages();
-					d.Frames(1);
-				}
-				d.Frames(130);
-				Assert.True(Actor.Level.CanContinue());
-				Assert.True(d.Shows("GAME OVER"), string.Join("\n", d.Screen));
+				GameOver(d);
 				d.Keys("j", 30);
 				Assert.Same(hero, Actor.MainChars[0]);
 				Assert.Equal(4, hero.Hitpoints);
@@ -93,11 +101,59 @@ namespace XRoad.Tests
 				PassTutorial(d, typeof(TutorialLieutenantScreen));
 				AssertPhase("Phase 4 - Lieutenant", 3);
 
-				ClearPhase(d);
-				d.Frames(30);
+				// Down in the pause after the last phase: Continue ends the game.
+				foreach (Hostile h in Hostiles().Where(h => h.IsActive))
+				{
+					h.Die(false, hero);
+				}
+				d.Frames(2);
+				GameOver(d);
+				d.Keys("j", 30);
 				Assert.IsType<GameOverScreen>(d.Top);
 				Assert.False(Actor.Level.CanContinue());
 				Assert.True(d.Shows("CONGRATULATION"), string.Join("\n", d.Screen));
+			}
+		}
+
+		// Down in the pause after a cleared phase: Continue goes on to the next phase.
+		[Fact]
+		public void GameOverAfterAClearedPhaseContinuesWithTheNext()
+		{
+			using (GameDriver d = new GameDriver())
+			{
+				d.ToMainMenu();
+				d.StartGame(0);
+				foreach (Hostile h in Hostiles())
+				{
+					h.Die(false, Actor.MainChars[0]);
+				}
+				d.Frames(2);
+				GameOver(d);
+				d.Keys("j", 30);
+				PassTutorial(d, typeof(TutorialRocketScreen));
+				AssertPhase("Phase 2 - Rockets", 3);
+			}
+		}
+
+		// The pieces of a grunt being cut, left waiting at the game over, go with Continue.
+		[Fact]
+		public void ContinueLeavesNoPiecesOfThePhase()
+		{
+			using (GameDriver d = new GameDriver())
+			{
+				d.ToMainMenu();
+				d.StartGame(0);
+				Hostile grunt = Hostiles()[0];
+				grunt.Die(false, Actor.MainChars[0]);
+				for (int i = 0; i < 4; i++)
+				{
+					grunt.Slash(Actor.MainChars[0]);
+				}
+				GameOver(d);
+				d.Keys("j", 30);
+				AssertPhase("Phase 1 - Grunts", 2);
+				Array pieces = (Array)typeof(FragmentManager).GetField("Items", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+				Assert.DoesNotContain(pieces.Cast<object>(), p => (bool)p.GetType().GetField("Active").GetValue(p));
 			}
 		}
 	}

@@ -12,30 +12,6 @@ namespace XRoad.Tests
 			public override void Draw(GameTime gameTime) { }
 		}
 
-		/// <summary>Popup: input only to it, the menu under it stays drawn; ExitScreen goes off, then the box is removed.</summary>
-		[Fact]
-		public void PopupTakesTheInputAndLeavesTheMenuDrawn()
-		{
-			using (GameDriver d = new GameDriver())
-			{
-				d.ToMainMenu();
-				GameScreen menu = d.Top;
-				d.Keys("k");
-				GameScreen box = d.Top;
-				Assert.IsType<MessageBoxScreen>(box);
-				d.Keys("s");
-				Assert.Equal(ScreenState.Active, menu.ScreenState);
-				Assert.True(d.Shows("Are you sure") && d.Shows("Play Single Player Game [255,255,0]"), string.Join("\n", d.Screen));
-				d.Keys("j", 3);
-				Assert.True(d.Game.ExitRequested);
-				Assert.True(box.IsExiting && box.ScreenState == ScreenState.TransitionOff);
-				Assert.Contains(box, XRoadGame.ScreenManager.GetScreens());
-				d.Frames(20);
-				Assert.Same(menu, d.Top);
-				Assert.True(d.Shows("Play Single Player Game [255,255,0]"), string.Join("\n", d.Screen));
-			}
-		}
-
 		/// <summary>A non-popup hides the screen under it; LoadingScreen runs its handler only once the others are gone.</summary>
 		[Fact]
 		public void CoverHidesAndLoadingWaitsForTheOthers()

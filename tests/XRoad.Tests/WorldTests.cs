@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GameData;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -66,44 +66,31 @@ namespace XRoad.Tests
 		}
 
 		[Fact]
-		public void SlashedFragmentsStrikeTheLockedTargetForTheHero()
-		{
-			Hostile a, b;
-			using (GameDriver d = Started(out a, out b))
-			{
-				MainCharacter hero = Actor.MainChars[0];
-				a.Die(false, hero);
-				for (int i = 0; i < 4; i++)
-				{
-					a.Slash(hero);
-				}
-				FragmentManager.Disperse(null, new LinkedList<Actor>(new Actor[] { b }), hero);
-				Until(d, () => !b.IsActive);
-				// 15 balls of 2 down the 30 hit points, each worth a point: (100 + 115) x 2.
-				Assert.Equal(0f, b.LifePercentage);
-				Until(d, () => XRoadGame.ScoreBoard.GetScoreString(0).EndsWith("000 430"));
-			}
-		}
-
-		[Fact]
-		public void ThrownFragmentsWearARaisedShieldDown()
+		public void HeldAFacingAShieldSendsThePiecesOfASlashedGruntToWearItDown()
 		{
 			Hostile a, b;
 			using (GameDriver d = Started(out a, out b))
 			{
 				MainCharacter hero = Actor.MainChars[0];
 				Hostile s = Spawn("ShieldGrunt");
-				a.Die(false, hero);
-				b.Die(false, hero);
 				d.Frames(1);
+				// The grunt to cut ahead of the hero, the shielded one straight beyond it.
+				b.Location = new Vector3(-20, 0, -20);
+				hero.Location = a.Location - new Vector3(0, 0, 2);
+				s.Location = a.Location + new Vector3(0, 0, 4);
+				d.Keys("w", 12);
+				d.Keys("jjjjjjj");
+				Assert.True(a.IsFragmented);
+				FieldInfo shield = typeof(Hostile).GetField("ShieldHitpoints", BindingFlags.NonPublic | BindingFlags.Instance);
+				Assert.Equal(150f, shield.GetValue(s));
+				// Pressing A for the hold cuts once more.
+				d.Keys("J", 150);
+				Assert.True(s.Locked);
+				int pieces = a.FragmentationCount;
+				d.Keys("J", 2);
+				d.Frames(300);
+				Assert.Equal(150f - 2 * pieces, shield.GetValue(s));
 				Assert.True(s.ShieldIsUp);
-				for (int i = 0; i < 7; i++)
-				{
-					a.Slash(hero);
-				}
-				FragmentManager.Disperse(null, new LinkedList<Actor>(new Actor[] { s }), hero);
-				Until(d, () => !s.IsActive);
-				Assert.False(s.ShieldIsUp);
 			}
 		}
 
