@@ -239,7 +239,7 @@ namespace XRoad.Tests
 			List<Vector3> shots = new List<Vector3>();
 			List<float> times = new List<float>();
 			float t = 0;
-			Weapon.PatternState state = new Weapon.PatternState(p, 0, Vector3.Backward, v =>
+			Weapon.PatternState state = new Weapon.PatternState(p, 0, new Vector3(0, 0, 1), v =>
 			{
 				shots.Add(v);
 				times.Add(t);
@@ -253,8 +253,8 @@ namespace XRoad.Tests
 				int wave = i / p.BulletPerWave;
 				float late = times[i] - wave * p.SecondBetweenWave;
 				Assert.True(late > 0 && late < 1.01f / 60, i + " at " + times[i]);
-				float a = MathHelper.ToRadians(wave * p.RotationBetweenWave - p.WaveApertureAngle / 2
-					+ i % p.BulletPerWave * p.WaveApertureAngle / (p.BulletPerWave - 1));
+				float a = (wave * p.RotationBetweenWave - p.WaveApertureAngle / 2
+					+ i % p.BulletPerWave * p.WaveApertureAngle / (p.BulletPerWave - 1)) * (float)Math.PI / 180;
 				Vector3 aim = new Vector3((float)Math.Sin(a), 0, (float)Math.Cos(a)) * p.BulletSpeed;
 				Assert.True(Vector3.Distance(aim, shots[i]) < 1e-3f, i + ": " + shots[i]);
 			}

@@ -3,8 +3,7 @@ namespace Microsoft.Xna.Framework.Audio
 {
     public enum AudioStopOptions
     {
-        AsAuthored,
-        Immediate
+        AsAuthored
     }
 
     public class AudioEngine
@@ -36,7 +35,7 @@ namespace Microsoft.Xna.Framework.Audio
         /// </summary>
         public Cue GetCue(string name)
         {
-            return new Cue(name);
+            return new Cue();
         }
 
         public void PlayCue(string name)
@@ -47,58 +46,33 @@ namespace Microsoft.Xna.Framework.Audio
 
     /// <summary>
     /// Prepared, then played once: it plays (or is paused) until stopped, and a stopped cue stays stopped.
+    /// Being silent, it keeps only whether it was stopped.
     /// </summary>
     public class Cue
     {
-        enum CueState
+        bool stopped;
+
+        internal Cue()
         {
-            Prepared,
-            Playing,
-            Paused,
-            Stopped
         }
 
-        string name;
-        CueState state = CueState.Prepared;
-
-        internal Cue(string name)
-        {
-            this.name = name;
-        }
-
-        public string Name { get { return name; } }
-        public bool IsPrepared { get { return state == CueState.Prepared; } }
-        public bool IsPlaying { get { return state == CueState.Playing || state == CueState.Paused; } }
-        public bool IsPaused { get { return state == CueState.Paused; } }
-        public bool IsStopped { get { return state == CueState.Stopped; } }
+        public bool IsStopped { get { return stopped; } }
 
         public void Play()
         {
-            if (state == CueState.Prepared)
-            {
-                state = CueState.Playing;
-            }
         }
 
         public void Pause()
         {
-            if (state == CueState.Playing)
-            {
-                state = CueState.Paused;
-            }
         }
 
         public void Resume()
         {
-            if (state == CueState.Paused)
-            {
-                state = CueState.Playing;
-            }
         }
 
         public void Stop(AudioStopOptions options)
         {
-            state = CueState.Stopped;
+            stopped = true;
         }
     }
 }

@@ -51,19 +51,9 @@ namespace Microsoft.Xna.Framework.Content
             return float.Parse(Next().Value, CultureInfo.InvariantCulture);
         }
 
-        public bool ReadBoolean()
-        {
-            return bool.Parse(Next().Value);
-        }
-
         public Vector2 ReadVector2()
         {
             return ToVector2(Next().Value);
-        }
-
-        public Vector3 ReadVector3()
-        {
-            return ToVector3(Next().Value);
         }
 
         public Matrix ReadMatrix()

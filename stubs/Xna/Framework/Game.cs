@@ -79,7 +79,7 @@ namespace Microsoft.Xna.Framework
             }
             totalTime += FrameTime;
             KeyFeed.Now = totalTime;
-            GameTime gameTime = new GameTime(totalTime, FrameTime, totalTime, FrameTime);
+            GameTime gameTime = new GameTime(totalTime, totalTime, FrameTime);
             Update(gameTime);
             Draw(gameTime);
             if (graphicsDeviceManager != null)
@@ -157,25 +157,11 @@ namespace Microsoft.Xna.Framework
             }
         }
 
+        /// <summary>
+        /// Nothing to release: neither the game nor its components hold anything to dispose.
+        /// </summary>
         public void Dispose()
         {
-            Dispose(true);
-            GC.SuppressFinalize(this);
-        }
-
-        protected virtual void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                foreach (IGameComponent component in components.ToArray())
-                {
-                    IDisposable disposable = component as IDisposable;
-                    if (disposable != null)
-                    {
-                        disposable.Dispose();
-                    }
-                }
-            }
         }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for XNA Framework 1.0: IGameComponent, IUpdateable, IDrawable, GameComponent, DrawableGameComponent.
-using System;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Microsoft.Xna.Framework
@@ -23,7 +22,7 @@ namespace Microsoft.Xna.Framework
         void Draw(GameTime gameTime);
     }
 
-    public class GameComponent : IGameComponent, IUpdateable, IDisposable
+    public class GameComponent : IGameComponent, IUpdateable
     {
         Game game;
         bool enabled = true;
@@ -43,16 +42,6 @@ namespace Microsoft.Xna.Framework
         }
 
         public virtual void Update(GameTime gameTime)
-        {
-        }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
-        }
-
-        protected virtual void Dispose(bool disposing)
         {
         }
     }

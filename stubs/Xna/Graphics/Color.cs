@@ -1,11 +1,7 @@
 // Stand-in for XNA Framework 1.0: Color (8-bit RGBA), in Microsoft.Xna.Framework.Graphics as in 1.0.
-using System;
-using System.Globalization;
-
 namespace Microsoft.Xna.Framework.Graphics
 {
-    [Serializable]
-    public struct Color : IEquatable<Color>
+    public struct Color
     {
         private byte r;
         private byte g;
@@ -25,10 +21,10 @@ namespace Microsoft.Xna.Framework.Graphics
             this.a = a;
         }
 
-        public byte R { get { return r; } set { r = value; } }
-        public byte G { get { return g; } set { g = value; } }
-        public byte B { get { return b; } set { b = value; } }
-        public byte A { get { return a; } set { a = value; } }
+        public byte R { get { return r; } }
+        public byte G { get { return g; } }
+        public byte B { get { return b; } }
+        public byte A { get { return a; } }
 
         public Vector3 ToVector3()
         {
@@ -51,36 +47,5 @@ namespace Microsoft.Xna.Framework.Graphics
         public static Color Red { get { return new Color(255, 0, 0); } }
         public static Color White { get { return new Color(255, 255, 255); } }
         public static Color Yellow { get { return new Color(255, 255, 0); } }
-
-        public static bool operator ==(Color a, Color b)
-        {
-            return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
-        }
-
-        public static bool operator !=(Color a, Color b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Color other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Color && this == (Color)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(r, g, b, a);
-        }
-
-        public override string ToString()
-        {
-            CultureInfo c = CultureInfo.CurrentCulture;
-            return string.Format(c, "{{R:{0} G:{1} B:{2} A:{3}}}", r, g, b, a);
-        }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for XNA Framework 1.0: effect techniques and their passes.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Microsoft.Xna.Framework.Graphics
@@ -31,7 +30,7 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public class EffectPassCollection : IEnumerable<EffectPass>
+    public class EffectPassCollection
     {
         readonly EffectPass[] passes = { new EffectPass() };
 
@@ -47,11 +46,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public IEnumerator<EffectPass> GetEnumerator()
         {
             return ((IEnumerable<EffectPass>)passes).GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 

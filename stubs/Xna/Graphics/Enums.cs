@@ -1,6 +1,4 @@
 // Stand-in for XNA Framework 1.0: the graphics enumerations, with the values the game names.
-using System;
-
 namespace Microsoft.Xna.Framework.Graphics
 {
     public enum Blend
@@ -18,7 +16,6 @@ namespace Microsoft.Xna.Framework.Graphics
         Add
     }
 
-    [Flags]
     public enum ClearOptions
     {
         Target = 1,
@@ -55,7 +52,6 @@ namespace Microsoft.Xna.Framework.Graphics
         Manual
     }
 
-    [Flags]
     public enum ResourceUsage
     {
         None = 0,

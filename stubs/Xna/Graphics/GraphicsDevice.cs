@@ -41,11 +41,11 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public DeviceSlots<VertexStream> Vertices { get; } = new DeviceSlots<VertexStream>(16, () => new VertexStream());
 
-        public IndexBuffer Indices { get; set; }
+        public IndexBuffer Indices { set { } }
 
-        public VertexDeclaration VertexDeclaration { get; set; }
+        public VertexDeclaration VertexDeclaration { set { } }
 
-        public Viewport Viewport { get; set; }
+        public Viewport Viewport { get; }
 
         public DepthStencilBuffer DepthStencilBuffer { get; set; }
 

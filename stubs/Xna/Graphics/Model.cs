@@ -10,15 +10,12 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             Bones = new ModelBoneCollection(bones);
             Meshes = new ModelMeshCollection(meshes);
-            Root = bones[0];
             Tag = tag;
         }
 
         public ModelBoneCollection Bones { get; }
 
         public ModelMeshCollection Meshes { get; }
-
-        public ModelBone Root { get; }
 
         public object Tag { get; }
 

@@ -5,24 +5,6 @@ namespace Microsoft.Xna.Framework.Graphics
     {
         public VertexElement(short stream, short offset, VertexElementFormat elementFormat, VertexElementMethod elementMethod, VertexElementUsage elementUsage, byte usageIndex)
         {
-            Stream = stream;
-            Offset = offset;
-            VertexElementFormat = elementFormat;
-            VertexElementMethod = elementMethod;
-            VertexElementUsage = elementUsage;
-            UsageIndex = usageIndex;
         }
-
-        public short Stream { get; }
-
-        public short Offset { get; }
-
-        public VertexElementFormat VertexElementFormat { get; }
-
-        public VertexElementMethod VertexElementMethod { get; }
-
-        public VertexElementUsage VertexElementUsage { get; }
-
-        public byte UsageIndex { get; }
     }
 }

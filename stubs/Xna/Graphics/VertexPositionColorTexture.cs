@@ -3,10 +3,6 @@ namespace Microsoft.Xna.Framework.Graphics
 {
     public struct VertexPositionColorTexture
     {
-        public Vector3 Position;
-        public Color Color;
-        public Vector2 TextureCoordinate;
-
         public static readonly VertexElement[] VertexElements = new[] {
             new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 0),
             new VertexElement(0, 12, VertexElementFormat.Color, VertexElementMethod.Default, VertexElementUsage.Color, 0),
@@ -14,9 +10,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public VertexPositionColorTexture(Vector3 position, Color color, Vector2 textureCoordinate)
         {
-            Position = position;
-            Color = color;
-            TextureCoordinate = textureCoordinate;
         }
 
         public static int SizeInBytes

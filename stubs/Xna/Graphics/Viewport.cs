@@ -3,9 +3,9 @@ namespace Microsoft.Xna.Framework.Graphics
 {
     public struct Viewport
     {
-        public int X { get; set; }
+        public int X { get; }
 
-        public int Y { get; set; }
+        public int Y { get; }
 
         public int Width { get; set; }
 

@@ -8,11 +8,6 @@ namespace Microsoft.Xna.Framework
         public const float TwoPi = (float)(Math.PI * 2.0);
         public const float PiOver4 = (float)(Math.PI / 4.0);
 
-        public static float ToRadians(float degrees)
-        {
-            return degrees * (float)(Math.PI / 180.0);
-        }
-
         public static float Lerp(float value1, float value2, float amount)
         {
             return value1 + (value2 - value1) * amount;

@@ -1,12 +1,9 @@
 // Stand-in for XNA Framework 1.0: Matrix (row vectors, right-handed), computed by System.Numerics.Matrix4x4.
-using System;
-using System.Globalization;
 using Num = System.Numerics;
 
 namespace Microsoft.Xna.Framework
 {
-    [Serializable]
-    public struct Matrix : IEquatable<Matrix>
+    public struct Matrix
     {
         public float M11;
         public float M12;
@@ -161,71 +158,9 @@ namespace Microsoft.Xna.Framework
             return new Matrix(Num.Matrix4x4.Transpose(matrix.ToNumerics()));
         }
 
-        public static Matrix operator +(Matrix matrix1, Matrix matrix2)
-        {
-            return new Matrix(matrix1.ToNumerics() + matrix2.ToNumerics());
-        }
-
-        public static Matrix operator -(Matrix matrix1, Matrix matrix2)
-        {
-            return new Matrix(matrix1.ToNumerics() - matrix2.ToNumerics());
-        }
-
-        public static Matrix operator -(Matrix matrix)
-        {
-            return new Matrix(-matrix.ToNumerics());
-        }
-
         public static Matrix operator *(Matrix matrix1, Matrix matrix2)
         {
             return new Matrix(matrix1.ToNumerics() * matrix2.ToNumerics());
-        }
-
-        public static Matrix operator *(Matrix matrix, float scaleFactor)
-        {
-            return new Matrix(matrix.ToNumerics() * scaleFactor);
-        }
-
-        public static Matrix operator *(float scaleFactor, Matrix matrix)
-        {
-            return new Matrix(matrix.ToNumerics() * scaleFactor);
-        }
-
-        public static Matrix operator /(Matrix matrix, float divider)
-        {
-            return new Matrix(matrix.ToNumerics() * (1f / divider));
-        }
-
-        public static bool operator ==(Matrix matrix1, Matrix matrix2)
-        {
-            return matrix1.ToNumerics() == matrix2.ToNumerics();
-        }
-
-        public static bool operator !=(Matrix matrix1, Matrix matrix2)
-        {
-            return !(matrix1 == matrix2);
-        }
-
-        public bool Equals(Matrix other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Matrix && this == (Matrix)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return ToNumerics().GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            CultureInfo c = CultureInfo.CurrentCulture;
-            return string.Format(c, "{{ {{M11:{0} M12:{1} M13:{2} M14:{3}}} {{M21:{4} M22:{5} M23:{6} M24:{7}}} {{M31:{8} M32:{9} M33:{10} M34:{11}}} {{M41:{12} M42:{13} M43:{14} M44:{15}}} }}",
-                M11, M12, M13, M14, M21, M22, M23, M24, M31, M32, M33, M34, M41, M42, M43, M44);
         }
     }
 }

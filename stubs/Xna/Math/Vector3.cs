@@ -1,12 +1,9 @@
 // Stand-in for XNA Framework 1.0: Vector3, computed by System.Numerics.Vector3.
-using System;
-using System.Globalization;
 using Num = System.Numerics;
 
 namespace Microsoft.Xna.Framework
 {
-    [Serializable]
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float X;
         public float Y;
@@ -54,11 +51,6 @@ namespace Microsoft.Xna.Framework
         public static Vector3 Forward
         {
             get { return new Vector3(0f, 0f, -1f); }
-        }
-
-        public static Vector3 Backward
-        {
-            get { return new Vector3(0f, 0f, 1f); }
         }
 
         public float Length()
@@ -126,11 +118,6 @@ namespace Microsoft.Xna.Framework
             return new Vector3(-value.X, -value.Y, -value.Z);
         }
 
-        public static Vector3 operator *(Vector3 value1, Vector3 value2)
-        {
-            return new Vector3(value1.X * value2.X, value1.Y * value2.Y, value1.Z * value2.Z);
-        }
-
         public static Vector3 operator *(Vector3 value, float scaleFactor)
         {
             return new Vector3(value.X * scaleFactor, value.Y * scaleFactor, value.Z * scaleFactor);
@@ -141,45 +128,9 @@ namespace Microsoft.Xna.Framework
             return new Vector3(value.X * scaleFactor, value.Y * scaleFactor, value.Z * scaleFactor);
         }
 
-        public static Vector3 operator /(Vector3 value1, Vector3 value2)
-        {
-            return new Vector3(value1.X / value2.X, value1.Y / value2.Y, value1.Z / value2.Z);
-        }
-
         public static Vector3 operator /(Vector3 value, float divider)
         {
             return new Vector3(value.X / divider, value.Y / divider, value.Z / divider);
-        }
-
-        public static bool operator ==(Vector3 value1, Vector3 value2)
-        {
-            return value1.X == value2.X && value1.Y == value2.Y && value1.Z == value2.Z;
-        }
-
-        public static bool operator !=(Vector3 value1, Vector3 value2)
-        {
-            return !(value1 == value2);
-        }
-
-        public bool Equals(Vector3 other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Vector3 && this == (Vector3)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return ToNumerics().GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            CultureInfo c = CultureInfo.CurrentCulture;
-            return string.Format(c, "{{X:{0} Y:{1} Z:{2}}}", X.ToString(c), Y.ToString(c), Z.ToString(c));
         }
     }
 }
