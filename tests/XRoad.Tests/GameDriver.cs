@@ -97,6 +97,20 @@ namespace XRoad.Tests
 			RocketManager.Clear();
 		}
 
+		/// <summary>
+		/// Hero one takes hit after hit until it goes down (the game over comes at once).
+		/// </summary>
+		public void HeroDown()
+		{
+			MainCharacter hero = Actor.MainChars[0];
+			hero.Hitpoints = 1;
+			for (int i = 0; i < 300 && Actor.MainChars[0] != null; i++)
+			{
+				hero.TestDamages();
+				Frames(1);
+			}
+		}
+
 		public void Dispose()
 		{
 			Game.Dispose();

@@ -139,12 +139,7 @@ namespace XRoad.Tests
 				MainCharacter hero = Actor.MainChars[0];
 				foreach (char key in "jk")
 				{
-					hero.Hitpoints = 1;
-					for (int i = 0; i < 300 && Actor.MainChars[0] != null; i++)
-					{
-						hero.TestDamages();
-						d.Frames(1);
-					}
+					d.HeroDown();
 					Assert.Null(Actor.MainChars[0]);
 					d.Frames(130);
 					See(d, "GAME OVER");

@@ -41,13 +41,7 @@ namespace XRoad.Tests
 		// The hero goes down; the game over comes at once and stops the world.
 		static void GameOver(GameDriver d)
 		{
-			MainCharacter hero = Actor.MainChars[0];
-			hero.Hitpoints = 1;
-			for (int i = 0; i < 400 && Actor.MainChars[0] != null; i++)
-			{
-				hero.TestDamages();
-				d.Frames(1);
-			}
+			d.HeroDown();
 			d.Frames(130);
 			Assert.True(Actor.Level.CanContinue());
 			Assert.True(d.Shows("GAME OVER"), string.Join("\n", d.Screen));
