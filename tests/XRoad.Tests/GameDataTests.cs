@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using GameData;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
@@ -44,6 +46,17 @@ namespace XRoad.Tests
             Assert.Equal(new Vector2(0, 6), lieutenant.Location);
             Assert.Equal(new[] { "SweepLaser", "SweepLaser", "RocketLauncher", "RocketLauncher" }, lieutenant.Weaponry);
             Assert.Equal(6f, phases["Phase 3 - Shield"].Enemies[2].RespawnDelay);
+
+            // A mobile instance loads mobile, and what follows its flag still reads in place.
+            string file = Path.Combine(Path.GetTempPath(), "mobile-instance-" + Guid.NewGuid());
+            File.WriteAllText(file + ".xml", "<XnaContent><Asset Type=\"GameData.EnemyInstance\"><Location>1 2</Location>"
+                + "<EnemyModel>Grunt</EnemyModel><Mobile>true</Mobile><Weaponry><Item>Laser</Item></Weaponry>"
+                + "<RespawnDelay>3</RespawnDelay></Asset></XnaContent>");
+            EnemyInstance mobile = content.Load<EnemyInstance>(file);
+            File.Delete(file + ".xml");
+            Assert.True(mobile.Mobile);
+            Assert.Equal(new[] { "Laser" }, mobile.Weaponry);
+            Assert.Equal(3f, mobile.RespawnDelay);
 
             string[] order = content.Load<LevelBankContent>("Content/XML/levelbank").Levels["Level 1"].Phases;
             Assert.Equal(new[] { "Phase 1 - Grunts", "Phase 2 - Rockets", "Phase 3 - Shield", "Phase 4 - Lieutenant" }, order);

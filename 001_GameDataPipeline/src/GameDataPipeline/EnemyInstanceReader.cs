@@ -12,15 +12,13 @@ namespace GameDataPipeline
     public class EnemyInstanceReader : ContentTypeReader<EnemyInstance>
     {
         /// <summary>
-        /// The read order must match the writer: location, model, weaponry, respawn delay.
+        /// The read order must match the writer: location, model, mobile, weaponry, respawn delay.
         /// </summary>
         protected override EnemyInstance Read(ContentReader input, EnemyInstance existingInstance)
         {
             Vector2 l = input.ReadVector2();
             string em = input.ReadString();
-            // Mobile is never read from the stream, so every loaded instance is stationary
-            // whatever the source data said.
-            bool m = false;
+            bool m = input.ReadBoolean();
             // Weaponry holds weapon names to be looked up in the weapon bank, not the templates
             // themselves.
             string[] y = input.ReadObject<string[]>();

@@ -51,6 +51,11 @@ namespace Microsoft.Xna.Framework.Content
             return float.Parse(Next().Value, CultureInfo.InvariantCulture);
         }
 
+        public bool ReadBoolean()
+        {
+            return bool.Parse(Next().Value);
+        }
+
         public Vector2 ReadVector2()
         {
             return ToVector2(Next().Value);
