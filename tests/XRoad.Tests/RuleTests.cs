@@ -150,6 +150,9 @@ namespace XRoad.Tests
 				s.Hurt(70, ProjectileType.Laser, hero);
 				Assert.False(s.ShieldIsUp);
 				Assert.Equal(1 - 20 / s.EnemyTemplate.Hitpoints, s.LifePercentage, 4);
+				// A respawn brings the broken shield back whole.
+				s.Initialize();
+				Assert.True(s.ShieldIsUp);
 			}
 		}
 

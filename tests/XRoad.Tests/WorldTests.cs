@@ -62,6 +62,12 @@ namespace XRoad.Tests
 				Assert.Contains(h, Actor.AllActors);
 				d.Frames(1);
 				Assert.DoesNotContain(h, Actor.AllActors);
+
+				// An entity made and destroyed within one pass never joins the entities.
+				Camera c = new NewCamera();
+				c.Destroy();
+				d.Frames(1);
+				Assert.DoesNotContain(c, Entity.AllEntities);
 			}
 		}
 

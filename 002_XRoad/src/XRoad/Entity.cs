@@ -38,8 +38,8 @@ namespace XRoad
         }
         public void Destroy()
         {
-            // Deletions are applied before additions, so an entity created and destroyed within
-            // the same pass still ends up in the list.
+            // Additions are applied before deletions, so an entity created and destroyed within
+            // the same pass does not end up in the list.
             EntitiesToBeDeleted.Add(this);
         }
 
@@ -65,16 +65,16 @@ namespace XRoad
             {
                 entity.Update(dT);
             }
-            foreach (Entity entity in EntitiesToBeDeleted)
-            {
-                Entities.Remove(entity);
-            }
-            EntitiesToBeDeleted.Clear();
             foreach (Entity entity in EntitiesToBeAdded)
             {
                 Entities.Add(entity);
             }
             EntitiesToBeAdded.Clear();
+            foreach (Entity entity in EntitiesToBeDeleted)
+            {
+                Entities.Remove(entity);
+            }
+            EntitiesToBeDeleted.Clear();
         }
     }
 }

@@ -179,6 +179,7 @@ namespace XRoad
                 }
                 else
                 {
+                    ShieldHitpoints = ShieldMaxHitpoints;
                     ShieldManager.ReactivateShield(ShieldID);
                 }
             }
