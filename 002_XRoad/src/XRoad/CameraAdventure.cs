@@ -44,16 +44,17 @@ namespace XRoad
         {
             // Always follows MainChars[0], so in two-player mode player one steers the camera.
             MainCharacter = Actor.MainChars[0];
-            fPolarAngle -= MainCharacter.Pad.RightThumbStickX * CamPolarAngleRotationSpeed * dT;
-            fDiveAngle += MainCharacter.Pad.RightThumbStickY * CamDiveAngleRotationSpeed * dT;
-            fDiveAngle = (float)Math.Min(CamDiveAngleMax, Math.Max(CamDiveAngleMin, fDiveAngle));
-            // Left trigger zooms out and right trigger zooms in. At full trigger, going from 1 to
-            // 50 units takes about 4 s.
-            fDistance += (MainCharacter.Pad.LeftTrigger - MainCharacter.Pad.RightTrigger) * CamLinearSpeed * dT;
-            fDistance = (float)Math.Min(CamDistanceMax, Math.Max(CamDistanceMin, fDistance));
 
             if (MainCharacter != null)
             {
+                fPolarAngle -= MainCharacter.Pad.RightThumbStickX * CamPolarAngleRotationSpeed * dT;
+                fDiveAngle += MainCharacter.Pad.RightThumbStickY * CamDiveAngleRotationSpeed * dT;
+                fDiveAngle = (float)Math.Min(CamDiveAngleMax, Math.Max(CamDiveAngleMin, fDiveAngle));
+                // Left trigger zooms out and right trigger zooms in. At full trigger, going from 1
+                // to 50 units takes about 4 s.
+                fDistance += (MainCharacter.Pad.LeftTrigger - MainCharacter.Pad.RightTrigger) * CamLinearSpeed * dT;
+                fDistance = (float)Math.Min(CamDistanceMax, Math.Max(CamDistanceMin, fDistance));
+
                 Matrix PolarTransform = Matrix.CreateFromAxisAngle(Vector3.Up, fPolarAngle);
                 Matrix DiveTransform = Matrix.CreateFromAxisAngle(Vector3.Right, fDiveAngle);
 

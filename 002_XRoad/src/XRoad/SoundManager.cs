@@ -60,7 +60,7 @@ namespace XRoad
 
         public void PlayCue(Cue sound)
         {
-            if (sound.IsStopped)
+            if (sound.IsPaused)
             {
                 sound.Resume();
             }

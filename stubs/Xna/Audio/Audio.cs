@@ -46,11 +46,12 @@ namespace Microsoft.Xna.Framework.Audio
 
     /// <summary>
     /// Prepared, then played once: it plays (or is paused) until stopped, and a stopped cue stays stopped.
-    /// Being silent, it keeps only whether it was stopped.
+    /// Being silent, it keeps only whether it is paused or was stopped.
     /// </summary>
     public class Cue
     {
         bool stopped;
+        bool paused;
 
         internal Cue()
         {
@@ -58,16 +59,20 @@ namespace Microsoft.Xna.Framework.Audio
 
         public bool IsStopped { get { return stopped; } }
 
+        public bool IsPaused { get { return paused; } }
+
         public void Play()
         {
         }
 
         public void Pause()
         {
+            paused = true;
         }
 
         public void Resume()
         {
+            paused = false;
         }
 
         public void Stop(AudioStopOptions options)
