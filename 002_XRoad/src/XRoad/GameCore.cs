@@ -106,6 +106,8 @@ namespace XRoad
 			if (unloadAllContent)
 			{
 				content.Unload();
+				shadowTarget.Dispose();
+				shadowDepthStencilBuffer.Dispose();
 			}
 
 			base.UnloadGraphicsContent(unloadAllContent);

@@ -202,7 +202,7 @@ namespace XRoad
                             rot.Forward = Vector3.Normalize(r.Velocity);
                             // Up stays the identity's Y axis and Left is derived from it, so the
                             // nose points along the velocity.
-                            rot.Left = Vector3.Cross(rot.Forward, rot.Up);
+                            rot.Left = Vector3.Cross(rot.Up, rot.Forward);
                             e.World = transforms[mesh.ParentBone.Index] * Scale * rot * Matrix.CreateTranslation(r.Location);
                             // Deflected rockets turn red so players can tell whose they are.
                             e.DiffuseColor = r.Deflected ? Color.Red.ToVector3() : Color.White.ToVector3();

@@ -301,9 +301,9 @@ namespace XRoad
 			be.View = Camera.View;
 			be.Projection = Camera.Projection;
 			
+			be.EnableDefaultLighting();
 			be.AmbientLightColor = AmibientLightColor;
 			be.World = World;
-			be.EnableDefaultLighting();
             myModelMeshes.Draw();
 		}
 	}

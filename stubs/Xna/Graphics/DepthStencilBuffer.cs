@@ -6,5 +6,9 @@ namespace Microsoft.Xna.Framework.Graphics
         public DepthStencilBuffer(GraphicsDevice graphicsDevice, int width, int height, DepthFormat format, MultiSampleType multiSampleType, int multiSampleQuality)
         {
         }
+
+        public void Dispose()
+        {
+        }
     }
 }

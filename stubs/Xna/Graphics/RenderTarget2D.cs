@@ -14,5 +14,9 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             return texture;
         }
+
+        public void Dispose()
+        {
+        }
     }
 }
